@@ -50,6 +50,7 @@ namespace WpfGL
             base.OnApplyTemplate();
 
             this.Loaded += OnLoaded;
+            this.Unloaded += OnUnloaded;
 
             // Null if the template has no "DXImage" or it is not a D3DImage. OnLoaded then skips
             // all setup.
@@ -65,15 +66,23 @@ namespace WpfGL
                 System.IntPtr hWnd = (PresentationSource.FromVisual(this) as HwndSource).Handle;
                 InitializeOpenGL(hWnd);
                 // Fires once per WPF frame on the UI thread. It is only subscribed when _Image is
-                // set, so the handler can use it.
+                // set, so the handler can use it, and only until Unloaded.
                 CompositionTarget.Rendering += OnRenderOpenGL;
 
             }
         }
 
+        private void OnUnloaded(object sender, EventArgs args)
+        {
+            // The static Rendering event would keep the control alive and rendering once it is out of
+            // its window; the next Loaded subscribes again.
+            CompositionTarget.Rendering -= OnRenderOpenGL;
+        }
+
         private void OnRenderOpenGL(object sender, EventArgs args)
         {
-            System.IntPtr hWnd = (PresentationSource.FromVisual(this) as HwndSource).Handle;
+            // Zero once the control has left its window, until Unloaded unsubscribes this handler.
+            System.IntPtr hWnd = (PresentationSource.FromVisual(this) as HwndSource)?.Handle ?? System.IntPtr.Zero;
 
             if (hWnd != System.IntPtr.Zero)
             {
